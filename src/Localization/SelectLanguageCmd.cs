@@ -1,0 +1,38 @@
+using LanvoRo;
+using System.Windows.Interop;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace LanvoRo.Localization;
+
+[Transaction(TransactionMode.Manual)]
+public class SelectLanguageCmd : BaseCommand
+{
+    protected override bool CheckUpdate => false;
+
+    protected override Result ExecuteCommand(
+          ExternalCommandData commandData,
+      ref string message,
+          ElementSet elements)
+    {
+        try
+        {
+            var wd1 = new LanguageSelectorWd();
+
+            // Lấy HWND chính xác từ UIApplication
+            var parentHwnd = uiapp.MainWindowHandle;
+
+            // Gắn owner cho WPF window
+            new WindowInteropHelper(wd1).Owner = parentHwnd;
+
+            wd1.ShowDialog();
+
+            return Result.Cancelled;
+        }
+        catch (Exception e)
+        {
+            return Result.Cancelled;
+        }
+    }
+}

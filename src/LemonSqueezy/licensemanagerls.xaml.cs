@@ -15,7 +15,6 @@ using System.Windows.Media;
 using Autodesk.Revit.Attributes;
 using LanvoRo.Localization;
 using LanvoRo.LanvoRoMessageBox;
-using LanvoRo.Toast;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TextBox = System.Windows.Controls.TextBox;

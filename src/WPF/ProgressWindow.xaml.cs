@@ -1,0 +1,13 @@
+using System.Windows;
+
+namespace LanvoRo.WPF
+{
+    public partial class ProgressWindow : Window
+    {
+        public ProgressWindow(bool topmost)
+        {
+            InitializeComponent();
+            Topmost = topmost;
+        }
+    }
+}

@@ -105,9 +105,14 @@ namespace LanvoRo.Ribbon
             BuildAboutPanel(app, ribbonUtils, tabName, dllName);
         }
 
+        /// <summary>
+        /// The saved language is loaded before the ribbon translates its first text, and the licence
+        /// file is checked online in the background, so startup does not wait for the server.
+        /// </summary>
         public static void OnStartupHelper(UIControlledApplication app)
         {
-            
+            LanvoRo.Localization.TranslationManager.LoadLanguage(LanvoRo.Localization.LanguageConfigHelper.LoadLanguage());
+            _ = LanvoRo.LemonSqueezy.CheckLicenseBg.BackgroundLicenseCheckAsync();
         }
 
         public static void OnShutdownHelper(UIControlledApplication app)
@@ -164,6 +169,10 @@ namespace LanvoRo.Ribbon
                         dllName, "LanvoRo.About.AboutWindowCmd", "AboutMe32x32.png", LanvoRo.Localization.TranslationManager.Translate("Panel_About", "About"));
                     ribbonUtils.AddPushButton(panel, button);
                 }
+
+                var languageButton = CreateButton(ribbonUtils, "LanguageLanvoRo", "Language",
+                    dllName, "LanvoRo.Localization.SelectLanguageCmd", "Language32x32.png", "Choose the language of the LanvoRo windows.");
+                ribbonUtils.AddPushButton(panel, languageButton);
             }
             catch
             {

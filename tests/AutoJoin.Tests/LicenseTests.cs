@@ -1,6 +1,8 @@
+using Autodesk.Revit.UI;
 using LanvoRo;
 using LanvoRo.Banner;
 using LanvoRo.LemonSqueezy;
+using LanvoRo.Ribbon;
 using Newtonsoft.Json;
 
 namespace AutoJoin.Tests;
@@ -31,11 +33,11 @@ public class LicenseTests
     }
 
     [Fact]
-    public async Task BackgroundCheckDeletesAnExpiredLicenceFile()
+    public void StartupBackgroundCheckDeletesAnExpiredLicenceFile()
     {
         WriteLicense("EXPIRED-KEY", DateTime.UtcNow.AddDays(-1));
 
-        await CheckLicenseBg.BackgroundLicenseCheckAsync();
+        RibbonHelpers.OnStartupHelper(new UIControlledApplication());
 
         Assert.False(File.Exists(LicensePath));
     }

@@ -1,4 +1,5 @@
 using LanvoRo;
+using LanvoRo.SendError;
 using System.Windows.Interop;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
@@ -32,7 +33,8 @@ public class SelectLanguageCmd : BaseCommand
         }
         catch (Exception e)
         {
-            return Result.Cancelled;
+            ExceptionCollector.ShowError(e, "Language");
+            return Result.Failed;
         }
     }
 }

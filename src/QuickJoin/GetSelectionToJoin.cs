@@ -103,7 +103,7 @@ namespace LanvoRo.QuickJoin
                                 strcmd = "SKIP: ";
                             }
 
-                            win.TbProgress.Text = $"{strcmd}{selelm.Category.Name} -> {element.Category.Name} ";
+                            win.TbProgress.Text = $"{strcmd}{selelm.Category?.Name} -> {element.Category?.Name} ";
                         }
                         ts.Commit();
                     }

@@ -17,7 +17,7 @@ namespace LanvoRo.AutoJoin
         public static void Run(ViewModelApp viewModel)
         {
             Document doc = viewModel._doc;
-            List<BuiltInCategory> order = viewModel.CategoryExitList.Select(ext => ext.BuildInCat).ToList();
+            List<BuiltInCategory> order = viewModel.CategoryExtList.Select(ext => ext.BuildInCat).ToList();
             using (var ts = new Transaction(doc, "Auto Join"))
             {
                 ts.Start();

@@ -22,19 +22,19 @@ namespace LanvoRo.AutoJoin
         private void BtnUp_Click(object sender, RoutedEventArgs e)
         {
             int index = CategoryExt.GetSelectedCatExt(CategoryDataGrid, sender);
-            if (index > 0) _viewModel.CategoryExitList.Move(index, index - 1);
+            if (index > 0) _viewModel.CategoryExtList.Move(index, index - 1);
         }
 
         private void BtnDown_Click(object sender, RoutedEventArgs e)
         {
             int index = CategoryExt.GetSelectedCatExt(CategoryDataGrid, sender);
-            if (index >= 0 && index < _viewModel.CategoryExitList.Count - 1) _viewModel.CategoryExitList.Move(index, index + 1);
+            if (index >= 0 && index < _viewModel.CategoryExtList.Count - 1) _viewModel.CategoryExtList.Move(index, index + 1);
         }
 
         private void BtnRemove_Click(object sender, RoutedEventArgs e)
         {
             int index = CategoryExt.GetSelectedCatExt(CategoryDataGrid, sender);
-            if (index >= 0) _viewModel.CategoryExitList.RemoveAt(index);
+            if (index >= 0) _viewModel.CategoryExtList.RemoveAt(index);
         }
 
         /// <summary>
@@ -46,9 +46,9 @@ namespace LanvoRo.AutoJoin
             if (selector.ShowDialog() != true) return;
             foreach (var category in selector.SelectedCategories)
             {
-                if (_viewModel.CategoryExitList.All(ext => ext.BuildInCat != category))
+                if (_viewModel.CategoryExtList.All(ext => ext.BuildInCat != category))
                 {
-                    _viewModel.CategoryExitList.Add(new CategoryExt(_viewModel._doc, category));
+                    _viewModel.CategoryExtList.Add(new CategoryExt(_viewModel._doc, category));
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace LanvoRo.ThisApp
         /// This file stores the category order and the scope flags that ViewModelApp reads and
         /// writes.
         /// </summary>
-        public string SheetListMem => FilePath("AutoJoinV2.json");
+        public string CategorySettingsFilePath => FilePath("AutoJoinV2.json");
 
         public AppPaths(AppConfigBase config)
         {

@@ -14,7 +14,7 @@ namespace LanvoRo.ThisApp
         public List<CategoryExt> SelectedCategoryExts { get; set; } = new List<CategoryExt>();
         public Document _doc;
 
-        private ObservableCollection<CategoryExt> _categoryExitList = new ObservableCollection<CategoryExt>();
+        private ObservableCollection<CategoryExt> _categoryExtList = new ObservableCollection<CategoryExt>();
         private ObservableCollection<CategoryExt> _savedCatList = new ObservableCollection<CategoryExt>();
         public UIApplication UiApp;
 
@@ -32,14 +32,14 @@ namespace LanvoRo.ThisApp
         }
 
         // Models
-        public ObservableCollection<CategoryExt> CategoryExitList
+        public ObservableCollection<CategoryExt> CategoryExtList
         {
-            get => _categoryExitList;
+            get => _categoryExtList;
             set
             {
-                if (Equals(value, _categoryExitList)) return;
-                _categoryExitList = value;
-                OnPropertyChanged("CategoryExitList");
+                if (Equals(value, _categoryExtList)) return;
+                _categoryExtList = value;
+                OnPropertyChanged("CategoryExtList");
             }
         }
 
@@ -48,7 +48,7 @@ namespace LanvoRo.ThisApp
 
         public void GenerateNewCatList()
         {
-            CategoryExitList = new ObservableCollection<CategoryExt>();
+            CategoryExtList = new ObservableCollection<CategoryExt>();
             List<BuiltInCategory> catNameList =
             [
                 BuiltInCategory.OST_Mass,
@@ -64,7 +64,7 @@ namespace LanvoRo.ThisApp
             // language of the display names.
             foreach (var ext in catNameList.OrderBy((cat) => cat.ToString()))
             {
-                CategoryExitList.Add(new CategoryExt(_doc, ext));
+                CategoryExtList.Add(new CategoryExt(_doc, ext));
             }
         }
 
@@ -77,13 +77,13 @@ namespace LanvoRo.ThisApp
             {
                 CategoryJsonClass category = new CategoryJsonClass
                 {
-                    sheetCount = CategoryExitList.Count,
+                    sheetCount = CategoryExtList.Count,
                     ActiveView = ActiveView,
                     AllProject = AllProject,
-                    CatOrderName = CategoryExitList.Select(ext => ext.BuildInCat).ToList()
+                    CatOrderName = CategoryExtList.Select(ext => ext.BuildInCat).ToList()
                 };
                 var json = JsonConvert.SerializeObject(category, Newtonsoft.Json.Formatting.Indented);
-                File.WriteAllText(AppConfig.Instance.Paths.SheetListMem, json);
+                File.WriteAllText(AppConfig.Instance.Paths.CategorySettingsFilePath, json);
             }
             catch
             {
@@ -99,7 +99,7 @@ namespace LanvoRo.ThisApp
         {
             try
             {
-                string json = File.ReadAllText(AppConfig.Instance.Paths.SheetListMem);
+                string json = File.ReadAllText(AppConfig.Instance.Paths.CategorySettingsFilePath);
                 CategoryJsonClass category = new CategoryJsonClass
                 {
                     
@@ -110,10 +110,10 @@ namespace LanvoRo.ThisApp
 
                 // The saved order replaces the defaults completely, so the list shows only the
                 // categories that were saved.
-                CategoryExitList.Clear();
+                CategoryExtList.Clear();
                 foreach (var builtinCat in category.CatOrderName)
                 {
-                    CategoryExitList.Add(new CategoryExt(_doc, builtinCat));
+                    CategoryExtList.Add(new CategoryExt(_doc, builtinCat));
                 }
             }
             catch

@@ -10,12 +10,12 @@ public class AutoJoinTests
 {
     private static ViewModelApp DefaultSettings(Document document)
     {
-        File.Delete(AppConfig.Instance.Paths.SheetListMem);
+        File.Delete(AppConfig.Instance.Paths.CategorySettingsFilePath);
         return new ViewModelApp(OpenDocument(document));
     }
 
     private static int IndexOf(ViewModelApp viewModel, BuiltInCategory category) =>
-        viewModel.CategoryExitList.ToList().FindIndex(ext => ext.BuildInCat == category);
+        viewModel.CategoryExtList.ToList().FindIndex(ext => ext.BuildInCat == category);
 
     [Fact]
     public void HigherCategoryCutsAndUnlistedOrDistantElementsAreLeftAlone()
@@ -26,7 +26,7 @@ public class AutoJoinTests
         var farWall = Box(document, BuiltInCategory.OST_Walls, 100, 0, 101, 10);
         var ceiling = Box(document, BuiltInCategory.OST_Ceilings, 0, 0, 10, 10);
         var viewModel = DefaultSettings(document);
-        viewModel.CategoryExitList.RemoveAt(IndexOf(viewModel, BuiltInCategory.OST_Ceilings));
+        viewModel.CategoryExtList.RemoveAt(IndexOf(viewModel, BuiltInCategory.OST_Ceilings));
         Assert.True(IndexOf(viewModel, BuiltInCategory.OST_Floors) < IndexOf(viewModel, BuiltInCategory.OST_Walls));
 
         AutoJoinByCategory.Run(viewModel);
@@ -40,7 +40,7 @@ public class AutoJoinTests
             Assert.False(JoinGeometryUtils.AreElementsJoined(document, ceiling, other));
         }
 
-        viewModel.CategoryExitList.Move(IndexOf(viewModel, BuiltInCategory.OST_Walls), IndexOf(viewModel, BuiltInCategory.OST_Floors));
+        viewModel.CategoryExtList.Move(IndexOf(viewModel, BuiltInCategory.OST_Walls), IndexOf(viewModel, BuiltInCategory.OST_Floors));
         AutoJoinByCategory.Run(viewModel);
 
         Assert.True(JoinGeometryUtils.IsCuttingElementInJoin(document, wall, floor));

@@ -24,9 +24,9 @@ namespace LanvoRo.About
         {
             nint revitHandle = uiapp.MainWindowHandle;
 
-            var cl = new AboutWindow();
-            new WindowInteropHelper(cl) { Owner = revitHandle };
-            cl.ShowDialog();
+            var aboutWindow = new AboutWindow();
+            new WindowInteropHelper(aboutWindow) { Owner = revitHandle };
+            aboutWindow.ShowDialog();
             return Result.Succeeded;
         }
     }

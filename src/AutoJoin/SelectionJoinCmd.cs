@@ -18,9 +18,8 @@ namespace LanvoRo.AutoJoin
 		protected override bool CheckUpdate => false;
 		protected override Result ExecuteCommand(ExternalCommandData commandData, ref string message, ElementSet elements)
 		{
-			UIApplication uIApplication = commandData.Application;
-			UIDocument uidoc = uIApplication.ActiveUIDocument;
-			Autodesk.Revit.ApplicationServices.Application anApplication = uIApplication.Application;
+			UIApplication uiApplication = commandData.Application;
+			UIDocument uidoc = uiApplication.ActiveUIDocument;
 			Document document = uidoc.Document;
 			// Family documents are rejected before any transaction group is opened.
 			if (document.IsFamilyDocument)
@@ -34,7 +33,7 @@ namespace LanvoRo.AutoJoin
 				{
 					transactionGroup.Start();
 					// The constructor does the selection and joining; the instance is not kept.
-					new GetSelectionToJoin(uIApplication);
+					new GetSelectionToJoin(uiApplication);
 					// Assimilate merges the inner transactions into one undo entry named
 					// "Selection Join".
 					transactionGroup.Assimilate();

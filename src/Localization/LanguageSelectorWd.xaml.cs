@@ -82,8 +82,7 @@ public partial class LanguageSelectorWd : Window
         // 4. Hiển thị thông báo và đóng dialog
         Hide();
 
-        var msg1 = $"{restartMessage}";
-        MyMsgBox.Show(msg1,
+        MyMsgBox.Show(restartMessage,
             "LanvoRo Revit Plugin",
             MessageBoxButton.OK,
             MessageBoxImage.Information);

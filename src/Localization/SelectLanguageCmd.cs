@@ -19,15 +19,15 @@ public class SelectLanguageCmd : BaseCommand
     {
         try
         {
-            var wd1 = new LanguageSelectorWd();
+            var languageSelectorWd = new LanguageSelectorWd();
 
             // Lấy HWND chính xác từ UIApplication
             var parentHwnd = uiapp.MainWindowHandle;
 
             // Gắn owner cho WPF window
-            new WindowInteropHelper(wd1).Owner = parentHwnd;
+            new WindowInteropHelper(languageSelectorWd).Owner = parentHwnd;
 
-            wd1.ShowDialog();
+            languageSelectorWd.ShowDialog();
 
             return Result.Cancelled;
         }

@@ -39,9 +39,9 @@ namespace LanvoRo.QuickJoin
             var mainWindowHandle = uiapp.MainWindowHandle;
             var optWin = new OptionClickWd();
             new WindowInteropHelper(optWin).Owner = mainWindowHandle;
-            var showtDialog = optWin.ShowDialog();
+            var dialogResult = optWin.ShowDialog();
             // Only an explicit false cancels; a null dialog result still proceeds.
-            if (showtDialog == false) return;
+            if (dialogResult == false) return;
             foreach (ElementId selid in selids)
             {
                 var win = new ProgressWindow(false);

@@ -29,8 +29,8 @@ namespace LanvoRo.QuickJoin
             var mainWindowHandle = uiapp.MainWindowHandle;
             var optWin = new OptionClickWd();
             new WindowInteropHelper(optWin).Owner = mainWindowHandle;
-            var showtDialog = optWin.ShowDialog();
-            if (showtDialog == false) return;
+            var dialogResult = optWin.ShowDialog();
+            if (dialogResult == false) return;
             Reference pickElm;
             try
             {

@@ -22,7 +22,7 @@ namespace LanvoRo.ThisApp
             // folder does not block the dialog.
             string targetFolder = Path.GetTempPath() + "\\FQUL";
 
-            saveFileDialog.InitialDirectory = Path.GetFullPath((targetFolder));
+            saveFileDialog.InitialDirectory = Path.GetFullPath(targetFolder);
             saveFileDialog.Title = "Excel File";
             saveFileDialog.CheckFileExists = checkExist;
             saveFileDialog.OverwritePrompt = true;
@@ -56,7 +56,7 @@ namespace LanvoRo.ThisApp
 
             string targetFolder = Path.GetTempPath() + "\\FQUL";
 
-            openFileDialog.InitialDirectory = Path.GetFullPath((targetFolder));
+            openFileDialog.InitialDirectory = Path.GetFullPath(targetFolder);
 
 
             openFileDialog.Title = "Revit Files";
@@ -94,7 +94,7 @@ namespace LanvoRo.ThisApp
 
             string targetFolder = Path.GetTempPath() + "\\FQUL";
 
-            openFileDialog.InitialDirectory = Path.GetFullPath((targetFolder));
+            openFileDialog.InitialDirectory = Path.GetFullPath(targetFolder);
 
 
             openFileDialog.Title = "Revit Files";

@@ -100,11 +100,7 @@ namespace LanvoRo.ThisApp
             try
             {
                 string json = File.ReadAllText(AppConfig.Instance.Paths.CategorySettingsFilePath);
-                CategoryJsonClass category = new CategoryJsonClass
-                {
-                    
-                };
-                category = JsonConvert.DeserializeObject<CategoryJsonClass>(json);
+                CategoryJsonClass category = JsonConvert.DeserializeObject<CategoryJsonClass>(json);
                 ActiveView = category.ActiveView;
                 AllProject = category.AllProject;
 

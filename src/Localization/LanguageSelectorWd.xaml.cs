@@ -12,7 +12,6 @@ public partial class LanguageSelectorWd : Window
     // Tên biến lưu trữ
     private readonly string _originalLangCode = null; // Lưu ngôn ngữ gốc lúc BAN ĐẦU
 
-    // @MethodMark class-instance
     public LanguageSelectorWd()
     {
         InitializeComponent();
@@ -27,7 +26,6 @@ public partial class LanguageSelectorWd : Window
 
     }
 
-    //@MethodMark SetCurrentLanguage
     private void SetCurrentLanguage(string langCode)
     {
         if (string.IsNullOrEmpty(langCode)) return;
@@ -49,7 +47,6 @@ public partial class LanguageSelectorWd : Window
     }
 
     // Sự kiện khi người dùng tick chọn một ngôn ngữ khác
-    // @MethodMark class-instance
     private void Language_Checked(object sender, RoutedEventArgs e)
     {
         if (sender is RadioButton rb)
@@ -91,7 +88,6 @@ public partial class LanguageSelectorWd : Window
     }
 
     // Trả về thông điệp yêu cầu restart dựa trên ngôn ngữ
-    // @MethodMark class-instance
     private string GetRestartMessage(string language)
     {
         switch (language)
